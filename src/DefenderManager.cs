@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class DefenderManager : MonoBehaviour {
+	/// <summary>
+	/// Empty lifecycle methods.
+	/// </summary>
+	private void Start () {
+		
+	}
+	
+	private void Update () {
+		
+	}
+}
