@@ -81,7 +81,7 @@ public static class Level
         NavmeshTest test = Make("Test agent", g, 10.5f, 0.5f, 25.5f).AddComponent<NavmeshTest>();
         test.gameObject.AddComponent<NavMeshAgent>().speed = 2;
         test.target = Make("Test target", g, 10.5f, 0.5f, 20.5f).transform;
-        Unit<dummyWalkForward>(Make("Walking dummy", g, 10.5f, 0.5f, 2.5f), 30, 0.5f);
+        Unit<dummyWalkForward>(Make("Walking dummy", g, 10.5f, 0.5f, 2.5f), 30, 0.5f).gameObject.AddComponent<NavMeshAgent>();
 
         // The VR player: the rig with its two hands, and a spawner for each piece beside the grid.
         Transform rig = Make("VR rig", null, -3, 0, 8).transform;
@@ -96,7 +96,7 @@ public static class Level
         Spawner(5, Tower<DefendingUnit>("Tower", 100, 4, 10, 1).gameObject);
         Spawner(7, Tower<AreaEffectTower>("Spikes", 40, 1.5f, 5, 1, true).gameObject);
 
-        DiskTower disks = Tower<DiskTower>("Disk tower", 120, 6, 10, 1);
+        DiskTower disks = Tower<DiskTower>("Disk tower", 120, 10, 10, 1);
         disks.pivot = Make("Pivot", disks.transform, 0, 0.8f, 0).transform;
         disks.spawnPoint = Make("Muzzle", disks.pivot, 0, 0, 0.5f).transform;
         disks.diskPrefab = Shot<Disk>("Disk", 8, 3);

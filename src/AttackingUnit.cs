@@ -49,8 +49,8 @@ public class AttackingUnit : MonoBehaviour
 
         UpdateHealthBar();
 
-        // A unit left at exactly zero health survives and plays the damaged sound.
-        if (health < 0)
+        // A unit dies once its health reaches zero.
+        if (health <= 0)
         {
             if (deathSound != null) deathSound.Play();
             DestroyUnit();

@@ -136,12 +136,15 @@ public class DefendingUnit : MonoBehaviour
     public virtual bool PlaceDefender()
     {
         DefenderResourceManager drm = FindObjectOfType<DefenderResourceManager>();
-        // Affordability is checked before any grid work, so a unit the player cannot pay for fails
-        // without a fail sound.
-        if(!drm.canAfford(unitCost))
-            return false;
-            
+        // Affordability is checked before any grid work; a unit the player cannot pay for fails with
+        // the fail sound.
         GridManager gm=FindObjectOfType<GridManager>();
+        if(!drm.canAfford(unitCost))
+        {
+            gm.failSound.Play();
+            return false;
+        }
+
         bool successfulPlace;
         if (placedOnGround)
         {

@@ -52,7 +52,10 @@ public class Wall : MonoBehaviour
 
         DefenderResourceManager manager = FindObjectOfType<DefenderResourceManager>();
         if(!manager.canAfford(unitCost))
+        {
+            FindObjectOfType<GridManager>().failSound.Play();
             return false;
+        }
 
         GridManager grid = FindObjectOfType<GridManager>();
         // The ghost is refreshed before placing, so placement uses this frame's position.

@@ -86,7 +86,12 @@ namespace UnityEngine
                     bool overlap = new Vector3(System.Math.Max(d.x, 0), System.Math.Max(d.y, 0), System.Math.Max(d.z, 0)).magnitude <= a.radius + b.radius;
                     if (overlap && (a.body == null || a.body != b.body)) now.Add((a.collider, b.collider));
                 }
-            foreach (var pair in now) Touch(pair.Item1, pair.Item2, touching.Contains(pair) ? "Stay" : "Enter");
+            // A new overlap sends its enter, then its stay in the same step.
+            foreach (var pair in now)
+            {
+                if (!touching.Contains(pair)) Touch(pair.Item1, pair.Item2, "Enter");
+                Touch(pair.Item1, pair.Item2, "Stay");
+            }
             // As in Unity, a collider that is disabled or destroyed sends no exit.
             var alive = new HashSet<Collider>(colliders);
             foreach (var pair in touching.Where(p => !now.Contains(p) && alive.Contains(p.Item1) && alive.Contains(p.Item2)).ToList())
