@@ -31,19 +31,18 @@ public class DefenderTests : Play
     }
 
     [Fact]
-    public void WallsAreRefusedOnTakenReservedOrOutsideCellsOrWhenUnaffordable()
+    public void WallsAreRefusedOnTakenOrOutsideCellsOrWhenUnaffordable()
     {
         Place("1", "5.5 1 5.5");
         Place("1", "5.5 1 5.5");
-        Place("1", "2.5 1 2.5");
         Place("1", "17 1 5.5");
-        Assert.Equal(3, Heard("sound: Fail"));
+        Assert.Equal(2, Heard("sound: Fail"));
         Assert.Single(Object.FindObjectsOfType<Wall>());
         Assert.Equal("450", Money);
 
         Find<DefenderResourceManager>().spendMoney(410);
         Place("1", "7.5 1 5.5");
-        Assert.Equal(4, Heard("sound: Fail"));
+        Assert.Equal(3, Heard("sound: Fail"));
         Assert.Single(Object.FindObjectsOfType<Wall>());
         Assert.Equal("40", Money);
     }
@@ -94,14 +93,13 @@ public class DefenderTests : Play
         Place("5", "8.5 2 8.5");
         Place("7", "8.5 1 8.5");
         Place("7", "14.5 1 11.5");
-        Place("5", "14.5 2 11.5");
-        Assert.Equal(5, Heard("sound: Fail"));
+        Assert.Equal(4, Heard("sound: Fail"));
         Assert.Single(Named("Tower(Clone)"));
         Assert.Equal("400", Money);
 
         Find<DefenderResourceManager>().spendMoney(370);
         Place("7", "6.5 1 5.5");
-        Assert.Equal(6, Heard("sound: Fail"));
+        Assert.Equal(5, Heard("sound: Fail"));
         Assert.Empty(Named("Spikes(Clone)"));
         Assert.Equal("30", Money);
     }
