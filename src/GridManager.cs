@@ -123,8 +123,8 @@ public class GridManager : MonoBehaviour
             {
                 // Half a cell to each side along the ghost's right lands in the two cells the wall
                 // covers; both must be empty.
-                Vector3 PosRotSpace = ghost.transform.localPosition + ghost.transform.right * 0.5f;
-                Vector3 NegRotSpace = ghost.transform.localPosition - ghost.transform.right * 0.5f;
+                Vector3 PosRotSpace = ghost.transform.localPosition + ghost.transform.localRotation * Vector3.right * 0.5f;
+                Vector3 NegRotSpace = ghost.transform.localPosition - ghost.transform.localRotation * Vector3.right * 0.5f;
                 if (gridStates[(int)PosRotSpace.x, (int)PosRotSpace.z] == GridState.Empty &&
                     gridStates[(int)NegRotSpace.x, (int)NegRotSpace.z] == GridState.Empty)
                 { //can build wall
@@ -170,8 +170,8 @@ public class GridManager : MonoBehaviour
         }
         else if (wall.type == Wall.WallType.Unit2x1)
         {
-            Vector3 PosRotSpace = ghost.transform.localPosition + ghost.transform.right * 0.5f;
-            Vector3 NegRotSpace = ghost.transform.localPosition - ghost.transform.right * 0.5f;
+            Vector3 PosRotSpace = ghost.transform.localPosition + ghost.transform.localRotation * Vector3.right * 0.5f;
+            Vector3 NegRotSpace = ghost.transform.localPosition - ghost.transform.localRotation * Vector3.right * 0.5f;
             if (gridStates[(int)PosRotSpace.x, (int)PosRotSpace.z] == GridState.Empty &&
                 gridStates[(int)NegRotSpace.x, (int)NegRotSpace.z] == GridState.Empty)
             { //can build wall

@@ -27,9 +27,6 @@ public class RandomChildColorChanger : MonoBehaviour
             }
         }
 
-        // Picked even when materials are used, so possibleColors must not be empty.
-        Color theChosenColor = possibleColors[Random.Range(0, possibleColors.Length)];
-
         // if material(s) are defined, use those (regardless of colors)
         if (possibleMaterials.Length != 0)
         {
@@ -52,6 +49,8 @@ public class RandomChildColorChanger : MonoBehaviour
         
         else // else use colors
         {
+            Color theChosenColor = possibleColors[Random.Range(0, possibleColors.Length)];
+
             // Set each renderer to the chosen random color, unless differentColors is true
             foreach (MeshRenderer mr in children)
             {

@@ -69,10 +69,9 @@ public class SpawnUIManager : MonoBehaviour
                 case 1: // Trex
                     unitCost = (int)dino.GetComponent<AttackingUnit>().deploymentCost;
 
-                    // The dino check uses a fixed 30, not the unitCost read above.
-                    if (attackerManager.canAfford(30))
+                    if (attackerManager.canAfford((int)unitCost))
                     {
-                        attackerManager.spendMoney(30);
+                        attackerManager.spendMoney((int)unitCost);
                         Instantiate(dino, spawnPoint.position, spawnPoint.rotation, grid);
 
                         cooldownTimer = 0;
@@ -84,10 +83,9 @@ public class SpawnUIManager : MonoBehaviour
                 case 2: // Car
                     unitCost = (int)car.GetComponent<AttackingUnit>().deploymentCost;
 
-                    // The car also costs a fixed 20 rather than its deploymentCost.
-                    if (attackerManager.canAfford(20))
+                    if (attackerManager.canAfford((int)unitCost))
                     {
-                        attackerManager.spendMoney(20);
+                        attackerManager.spendMoney((int)unitCost);
                         Instantiate(car, spawnPoint.position, spawnPoint.rotation, grid);
 
                         cooldownTimer = 0;

@@ -61,6 +61,17 @@ public class DefenderTests : Play
     }
 
     [Fact]
+    public void A2x1WallOnATurnedGridTakesTheTwoCellsUnderIt()
+    {
+        // Turned a quarter about y, the grid's local (-3, 1, -2) is the 2x1 spawner and (-1, 1, -2) the 1x1.
+        Find<GridManager>().transform.rotation = Quaternion.Euler(0, 90, 0);
+        Do("hand right -3 1 -2", "grip right", "hand right 5.2 1 4.5 90", "wait 0.1", "ungrip right", "wait 0.5");
+        Do("hand right -1 1 -2", "grip right", "hand right 4.5 1 4.5 90", "wait 0.1", "ungrip right", "wait 0.5");
+        Assert.Equal(1, Heard("sound: Success"));
+        Assert.Equal(1, Heard("sound: Fail"));
+    }
+
+    [Fact]
     public void AnUpsideDownPieceShowsNoGhostAndIsRefused()
     {
         Do("hand right -2 1 1", "grip right", "hand right 5.5 1 5.5");
