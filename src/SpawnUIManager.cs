@@ -55,9 +55,9 @@ public class SpawnUIManager : MonoBehaviour
                 case 0: // Enemy Soldier
                     unitCost = (int)soldier.GetComponent<AttackingUnit>().deploymentCost;
 
-                    if (attackerManager.canAfford((int)unitCost))
+                    if (attackerManager.canAfford(unitCost))
                     {
-                        attackerManager.spendMoney((int)unitCost);
+                        attackerManager.spendMoney(unitCost);
                         Instantiate(soldier, spawnPoint.position, spawnPoint.rotation, grid);
 
                         // The cooldown only resets when a unit was actually bought.
@@ -69,9 +69,9 @@ public class SpawnUIManager : MonoBehaviour
                 case 1: // Trex
                     unitCost = (int)dino.GetComponent<AttackingUnit>().deploymentCost;
 
-                    if (attackerManager.canAfford((int)unitCost))
+                    if (attackerManager.canAfford(unitCost))
                     {
-                        attackerManager.spendMoney((int)unitCost);
+                        attackerManager.spendMoney(unitCost);
                         Instantiate(dino, spawnPoint.position, spawnPoint.rotation, grid);
 
                         cooldownTimer = 0;
@@ -83,9 +83,9 @@ public class SpawnUIManager : MonoBehaviour
                 case 2: // Car
                     unitCost = (int)car.GetComponent<AttackingUnit>().deploymentCost;
 
-                    if (attackerManager.canAfford((int)unitCost))
+                    if (attackerManager.canAfford(unitCost))
                     {
-                        attackerManager.spendMoney((int)unitCost);
+                        attackerManager.spendMoney(unitCost);
                         Instantiate(car, spawnPoint.position, spawnPoint.rotation, grid);
 
                         cooldownTimer = 0;
