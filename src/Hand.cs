@@ -78,7 +78,6 @@ public class Hand : MonoBehaviour
     }
 
     void OnTriggerStay(Collider other) {
-        CopyTransform icopy = other.GetComponent<CopyTransform>();
         // Stays set even when nothing is grabbed.
         lastTouched = other.transform;
         if (other.CompareTag("spawner")) {
@@ -106,7 +105,7 @@ public class Hand : MonoBehaviour
                     }
                 }
                 if (lastGrabbed != null) {
-                    // we've already put an icopy on 
+                    // we've already put a CopyTransform on
                     Destroy(lastGrabbed);
                 }
                 lastGrabbed = other.gameObject.AddComponent<CopyTransform>();

@@ -42,7 +42,7 @@ public class YoYoTower : DefendingUnit
         // Set before the coroutine starts so repeated calls are ignored until Return finishes.
         extended = true;
         //Wait until the object returns
-        UnityEngine.Coroutine co = StartCoroutine(Return());
+        StartCoroutine(Return());
         //Allow gravity to take over to drop it down
         rb.useGravity = true;
         //Cease all form of kinematic control
