@@ -10,7 +10,7 @@ public class AttackerManager : MonoBehaviour {
     public float lastPayraise = 0;
     public Text display;
     public HEALTH gameManager;
-    private int currentMoney = 500;
+    private int currentMoney = STARTING_MONEY;
     private const int STARTING_MONEY = 500;
 
     // Update is called once per frame

@@ -6,7 +6,7 @@ public class DefenderResourceManager : MonoBehaviour {
     /// Defender money never goes up with raises; the income rate only changes when moneyPerSecond
     /// is changed from outside.
     /// </summary>
-    private int currentMoney = 500;
+    private int currentMoney = STARTING_MONEY;
     const float sellRatio = 0.5f;
     public int moneyPerSecond = 1;
     public float lastPaycheck = 0;
