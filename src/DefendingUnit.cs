@@ -89,28 +89,28 @@ public class DefendingUnit : MonoBehaviour
         
         // Colliders without an AttackingUnit are ignored; Contains keeps one invader from being
         // queued twice when it has several colliders.
-        AttackingUnit temp = c.GetComponent<AttackingUnit>();
+        AttackingUnit atkUnit = c.GetComponent<AttackingUnit>();
         // If another object enters the trigger field, check to see if it is an attackingunit and add it to the queue
-        if(temp == null) return;
-        if(unitsInRange.Contains(temp)){
+        if(atkUnit == null) return;
+        if(unitsInRange.Contains(atkUnit)){
             return;
         }
         if(UseDebug)Debug.Log("Added unit to queue");
-        unitsInRange.Add(temp);
+        unitsInRange.Add(atkUnit);
     }
     /// <summary>
     /// An invader that leaves stops being a target; exits of untracked objects are only logged.
     /// </summary>
     public virtual void OnTriggerExit(Collider c){
-        AttackingUnit temp = c.GetComponent<AttackingUnit>();
-        if(temp == null){ 
+        AttackingUnit atkUnit = c.GetComponent<AttackingUnit>();
+        if(atkUnit == null){ 
             
             if(UseDebug)Debug.Log("Unit is not intruder");
             return;
         }
-        if(unitsInRange.Contains(temp)){
+        if(unitsInRange.Contains(atkUnit)){
             if(UseDebug)Debug.Log("Added removed from queue");
-            unitsInRange.Remove(temp);
+            unitsInRange.Remove(atkUnit);
         }
         else{
             if(UseDebug)Debug.Log("Unit was never in queueueue");
